@@ -33,7 +33,7 @@ namespace VelmeDor
                 {
                     if (zs == null)
                     {
-                        MessageBox.Show("Kurulum paketi bulunamadı!", "MelroRen Setup", MessageBoxButton.OK, MessageBoxImage.Error);
+                        ShowError("Kurulum paketi bulunamadı!");
                         return;
                     }
                     // Extract files and preserve directory structure
@@ -97,8 +97,14 @@ namespace VelmeDor
             }
             catch (Exception ex)
             {
-                MessageBox.Show("Kurulum sırasında hata oluştu: " + ex.Message, "MelroRen Setup", MessageBoxButton.OK, MessageBoxImage.Error);
+                ShowError("Kurulum sırasında hata oluştu: " + ex.Message);
             }
+        }
+
+        // Error dialog; apart from Main so Main starts where WPF is absent
+        private static void ShowError(string message)
+        {
+            MessageBox.Show(message, "MelroRen Setup", MessageBoxButton.OK, MessageBoxImage.Error);
         }
     }
 }
